@@ -409,12 +409,12 @@ namespace DcnSwSmdExample
             Process[] processlist = Process.GetProcesses();
             foreach (Process process in processlist) {
                 if (process.ProcessName == "DCN-SWSMD Client") {
-                    string complete_path = process.Modules[0].FileName;
+                    string complete_path = typeof(DCN_SWSMD_Client).Assembly.Location;
                     string file = Path.GetFileName(complete_path);
                     // Takes the parent of the executable's folder: "C:\a\b\client.exe" gives
                     // "C:\a\b" here and "C:\a" after Remove.
-                    complete_path = complete_path.Replace("\\" + file, "");
-                    int position = complete_path.LastIndexOf("\\");
+                    complete_path = complete_path.Replace(Path.DirectorySeparatorChar + file, "");
+                    int position = complete_path.LastIndexOf(Path.DirectorySeparatorChar);
                     path = complete_path.Remove(position);
                     break;
                 }
