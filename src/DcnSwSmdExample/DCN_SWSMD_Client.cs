@@ -247,6 +247,7 @@ namespace DcnSwSmdExample
                                     {
                                         using (StreamWriter sw = File.CreateText(voting_file))
                                         {
+                                            sw.WriteLine(xmldata);
                                             sw.Close();
                                         }
                                     }
@@ -264,6 +265,7 @@ namespace DcnSwSmdExample
                                     {
                                         using (StreamWriter sw = File.CreateText(session_file))
                                         {
+                                            sw.WriteLine(xmldata);
                                             sw.Close();
                                         }
                                     }
@@ -287,6 +289,7 @@ namespace DcnSwSmdExample
                                     {
                                         using (StreamWriter sw = File.CreateText(meeting_file))
                                         {
+                                            sw.WriteLine(xmldata);
                                             sw.Close();
                                         }
                                     }
@@ -304,6 +307,7 @@ namespace DcnSwSmdExample
                                     {
                                         using (StreamWriter sw = File.CreateText(discussion_file))
                                         {
+                                            sw.WriteLine(xmldata);
                                             sw.Close();
                                         }
                                     }
@@ -321,6 +325,7 @@ namespace DcnSwSmdExample
                                     {
                                         using (StreamWriter sw = File.CreateText(discussion_file2))
                                         {
+                                            sw.WriteLine(xmldata);
                                             sw.Close();
                                         }
                                     }

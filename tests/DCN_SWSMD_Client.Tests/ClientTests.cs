@@ -171,10 +171,11 @@ namespace DCN_SWSMD_Client.Tests
                 new DateTime(2026, 12, 13, 10, 30, 0).ToShortTimeString() + " : System\\VotingStarted Data: ",
                 "VotingActivity received", "VotingActivity received", "SessionActivity received", "MeetingActivity received",
                 "SeatActivity received", "DiscussionActivity received", "ParticipantActivity received", "Unknown activity received" }, Lines.Cast<object>());
-            Assert.Equal("<v2/>" + Environment.NewLine, File.ReadAllText("voting.data"));
-            Assert.Equal("", File.ReadAllText("session.data"));
-            Assert.Equal("", File.ReadAllText("meeting.data"));
-            Assert.Equal("<d/>" + Environment.NewLine, File.ReadAllText("discussion.data"));
+            string nl = Environment.NewLine;
+            Assert.Equal("<v1/>" + nl + "<v2/>" + nl, File.ReadAllText("voting.data"));
+            Assert.Equal("<s/>" + nl, File.ReadAllText("session.data"));
+            Assert.Equal("<m/>" + nl, File.ReadAllText("meeting.data"));
+            Assert.Equal("<seat/>" + nl + "<d/>" + nl, File.ReadAllText("discussion.data"));
         }
 
         [Fact]
@@ -237,7 +238,7 @@ namespace DCN_SWSMD_Client.Tests
                     Xdotool("sleep 2 mousemove --window " + window + " 80 58 click 1 sleep 0.5 key End key --repeat 15 BackSpace type 127.0.0.1");
                     Xdotool("mousemove --window " + window + " 577 30 click 1");
                     string copy = Path.Combine(_folder, "web", "voting.data");
-                    WaitFor(() => File.Exists(copy) && File.ReadAllText(copy) == "<v2/>" + Environment.NewLine);
+                    WaitFor(() => File.Exists(copy) && File.ReadAllText(copy) == "<v1/>" + Environment.NewLine + "<v2/>" + Environment.NewLine);
                 }
                 finally
                 {
