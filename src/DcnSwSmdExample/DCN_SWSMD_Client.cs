@@ -187,7 +187,7 @@ namespace DcnSwSmdExample
                     // whatever has arrived.
                     while (!_quit.WaitOne(20, false))
                     {
-                        while (socket.Available > 8)
+                        while (socket.Available >= 8)
                         {
                             byte[] header = new byte[8];
                             int bytesRead = socket.Receive(header, 8, SocketFlags.None);

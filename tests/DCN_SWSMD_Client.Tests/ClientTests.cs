@@ -181,7 +181,7 @@ namespace DCN_SWSMD_Client.Tests
         [Fact]
         public void StreamFaultsEndTheConnection()
         {
-            // The client reads a header only once more than 8 bytes are there.
+            // The client reads a header once its 8 bytes are there.
             byte[][] streams = {
                 Join(Header(6, -1), new byte[2]),
                 Join(Header(6, 100), new byte[10]),
