@@ -49,7 +49,7 @@ namespace DcnSwSmdExample
                 // The serializer is built for T, not for the runtime type, so passing a derived
                 // object typed as its base fails and yields null.
                 XmlSerializer xs = new XmlSerializer(typeof(T));
-                XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, Encoding.UTF8);
+                XmlTextWriter xmlTextWriter = new XmlTextWriter(memoryStream, new UTF8Encoding(false));
                 xs.Serialize(xmlTextWriter, pObject);
                 memoryStream.Dispose();
                 memoryStream = (MemoryStream)xmlTextWriter.BaseStream;
