@@ -96,7 +96,6 @@ namespace DcnSwSmdExample
             System.Xml.Serialization.XmlSerializer serializer = new System.Xml.Serialization.XmlSerializer(typeof(T));
 
             MemoryStream memoryStream = new MemoryStream(StringToUTF8ByteArray(xml));
-            System.Xml.XmlTextWriter xmlTextWriter = new System.Xml.XmlTextWriter(memoryStream, System.Text.Encoding.UTF8);
 
             // A DTD in the input makes reading throw, and no external resources are fetched while
             // parsing.
@@ -182,7 +181,6 @@ namespace DcnSwSmdExample
                 Connected = success;
                 if (Connected)
                 {
-                    int i = 0;
                     // WaitOne returns true once _quit is set; otherwise it waits 20 ms and reads
                     // whatever has arrived.
                     while (!_quit.WaitOne(20, false))
@@ -214,7 +212,6 @@ namespace DcnSwSmdExample
                             MemoryStream receiveBufferGeneral = new MemoryStream();
 
                             int totalBytesRead = 0;
-                            StringBuilder sb_xmldata = new StringBuilder();
                             while (totalBytesRead < bytesToRead)
                             {
                                 bytesRead = socket.Receive(receiveBuffer, Math.Min(receiveBuffer.Length, bytesToRead - totalBytesRead), SocketFlags.None);
@@ -232,9 +229,7 @@ namespace DcnSwSmdExample
                             // Encoding.Unicode decodes the payload as UTF-16 little-endian, two
                             // bytes per character.
                             string xmldata = Encoding.Unicode.GetString(receiveBufferGeneral.ToArray());
-                            sb_xmldata.Append(xmldata);
 
-                            i = i + 1;
                             switch (topic)
                             {
                                 case EnumTopic.Participant:
@@ -279,7 +274,7 @@ namespace DcnSwSmdExample
                                 case EnumTopic.System:
                                     // A payload that does not deserialize throws and ends the
                                     // connection.
-                                    DcnSwSmdExample.SystemActivity systemActivity = this.DeserializeObject<SystemActivity>(sb_xmldata.ToString());
+                                    DcnSwSmdExample.SystemActivity systemActivity = this.DeserializeObject<SystemActivity>(xmldata);
                                     DisplayActivity(systemActivity);
                                     break;
                                 case EnumTopic.Meeting:
